@@ -1,0 +1,9 @@
+namespace ReaderModeOff
+{
+    /// <summary>
+    /// Holds no members and is not used by Program.
+    /// </summary>
+    class process
+    {
+    }
+}
