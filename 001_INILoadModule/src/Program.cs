@@ -81,7 +81,7 @@ namespace INILoadModule
                 
                 // Any exception from reading or writing is caught below and only traced, so the
                 // process still ends normally.
-                if (args.Length <= 0 || args[1] != "/MTV")
+                if (args.Length <= 0 || args[0] != "/MTV")
                 {
                     // The INI must be read before setRegistry runs, because reading fills the
                     // value arrays and sets the movie and bright flags. Until then the arrays hold
