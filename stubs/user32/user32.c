@@ -70,16 +70,15 @@ intptr_t FindWindow(const char *strClassName, const char *strWindowName)
 {
     Display *display = XOpenDisplay(NULL);
     Window found = 0;
-    if (display == NULL || strWindowName == NULL)
+    if (display == NULL)
     {
-        if (display != NULL)
-        {
-            XCloseDisplay(display);
-        }
         return 0;
     }
     XSetErrorHandler(on_x_error);
-    found = find_in_tree(display, DefaultRootWindow(display), strClassName, strWindowName);
+    if (strWindowName != NULL)
+    {
+        found = find_in_tree(display, DefaultRootWindow(display), strClassName, strWindowName);
+    }
     XCloseDisplay(display);
     return (intptr_t)found;
 }
