@@ -77,6 +77,14 @@ namespace ReaderMode.Tests
         }
 
         [Fact]
+        public void NoModelWritesTheDefaults()
+        {
+            Run("", "[15Z960]\nIGFX_REDGAMMA=7\n");
+            Assert.Equal(10, Read("Default", "IGFX_REDGAMMA"));
+            Assert.Equal(-40, Read("Default", "IGFX_BLUEBRIGHTNESS"));
+        }
+
+        [Fact]
         public void ANonNumericValueWritesNothing()
         {
             Run("15Z960-G.AA7SK", "[15Z960]\nIGFX_REDGAMMA=7\nIGFX_GREENGAMMA=bright\n");

@@ -119,6 +119,7 @@ namespace INILoadModule
             key.SetValue("IGFX_BLUECONTRAST", values[8], RegistryValueKind.DWord);
             key.SetValue("IGFX_GREENCONTRAST", values[7], RegistryValueKind.DWord);
             key.SetValue("SYSTEM_BRIGHTNESS", values[9], RegistryValueKind.DWord);
+            key.Close();
 
             if(bIsMovieModeSupport)
             {
@@ -137,6 +138,7 @@ namespace INILoadModule
                 key2.SetValue("IGFX_BLUECONTRAST", Movievalues[8], RegistryValueKind.DWord);
                 key2.SetValue("IGFX_GREENCONTRAST", Movievalues[7], RegistryValueKind.DWord);
                 key2.SetValue("SYSTEM_BRIGHTNESS", Movievalues[9], RegistryValueKind.DWord);
+                key2.Close();
             }
 
             if(bIsBrightModeSupport)
@@ -156,6 +158,7 @@ namespace INILoadModule
                 key3.SetValue("IGFX_BLUECONTRAST", Brightvalues[8], RegistryValueKind.DWord);
                 key3.SetValue("IGFX_GREENCONTRAST", Brightvalues[7], RegistryValueKind.DWord);
                 key3.SetValue("SYSTEM_BRIGHTNESS", Brightvalues[9], RegistryValueKind.DWord);
+                key3.Close();
             }
 
             return 0;
@@ -172,7 +175,7 @@ namespace INILoadModule
 
             string strTemp;
             string[] mArray;
-            strTemp = GetModelName();
+            strTemp = GetModelName() ?? string.Empty;
             char[] delimiterChars = { ' ', ',', '.', ':', '\t', '-' };
             // The model name is cut at the first space, comma, period, colon, tab or hyphen, and
             // only the first piece is used as the INI section name. For example, "15Z960-G.AA7SK"

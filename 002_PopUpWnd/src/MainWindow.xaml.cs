@@ -102,7 +102,7 @@ namespace PopUpWnd
 
                 // The model is queried twice, once per model check. Both listed models share the
                 // 10T550 strings and a 15pt font; other models keep the XAML font size.
-                if (GetModelName().Contains("10T550") || GetModelName().Contains("10T360"))
+                if ((GetModelName() ?? string.Empty).Contains("10T550") || (GetModelName() ?? string.Empty).Contains("10T360"))
                 {
                     Title.Text = m_ResourceManager.GetString("POPUP_TITLE_10T550");
                     Title.FontSize = 15;
