@@ -62,7 +62,7 @@ namespace INILoadModule
         /// integer form must stay equal, or missing keys will stop falling back to the defaults.
         /// </summary>
         private const string RESULT_FAIL = "-100";
-        private const int RESUlt_FAIL_VALUE = -100;
+        private const int RESULT_FAIL_VALUE = -100;
 
         [DllImport("kernel32")]
 
@@ -97,67 +97,61 @@ namespace INILoadModule
         }
         public static int setRegistry()
         {
-            RegistryKey key = null;
-
             // CreateSubKey opens the key if it already exists, so each run overwrites the same
             // values under the current user.
-            key = Registry.CurrentUser.CreateSubKey("Software\\GALRALIO\\ReaderMode\\Default", RegistryKeyPermissionCheck.ReadWriteSubTree);
+            RegistryKey key = Registry.CurrentUser.CreateSubKey("Software\\GALRALIO\\ReaderMode\\Default", RegistryKeyPermissionCheck.ReadWriteSubTree);
             // The same MTV_INTERFACE value is written into every profile key.
             key.SetValue("MTV_INTERFACE", MTV_InterfaceValue, RegistryValueKind.DWord);
-            key.SetValue("IGFX_REDGAMMA", values[0], RegistryValueKind.DWord);
-            key.SetValue("IGFX_GREENGAMMA", values[1], RegistryValueKind.DWord);
-            key.SetValue("IGFX_BLUEGAMMA", values[2], RegistryValueKind.DWord);
-            key.SetValue("IGFX_REDBRIGHTNESS", values[3], RegistryValueKind.DWord);
-            key.SetValue("IGFX_GREENBRIGHTNESS", values[4], RegistryValueKind.DWord);
+            key.SetValue("IGFX_REDGAMMA", values[IGFX_REDGAMMA], RegistryValueKind.DWord);
+            key.SetValue("IGFX_GREENGAMMA", values[IGFX_GREENGAMMA], RegistryValueKind.DWord);
+            key.SetValue("IGFX_BLUEGAMMA", values[IGFX_BLUEGAMMA], RegistryValueKind.DWord);
+            key.SetValue("IGFX_REDBRIGHTNESS", values[IGFX_REDBRIGHTNESS], RegistryValueKind.DWord);
+            key.SetValue("IGFX_GREENBRIGHTNESS", values[IGFX_GREENBRIGHTNESS], RegistryValueKind.DWord);
             // Negative settings such as the blue brightness default of -40 are stored as DWord.
             // The registry keeps the 32-bit two's-complement bit pattern, so readers must read
             // them back as signed.
-            key.SetValue("IGFX_BLUEBRIGHTNESS", values[5], RegistryValueKind.DWord);
-            key.SetValue("IGFX_REDCONTRAST", values[6], RegistryValueKind.DWord);
+            key.SetValue("IGFX_BLUEBRIGHTNESS", values[IGFX_BLUEBRIGHTNESS], RegistryValueKind.DWord);
+            key.SetValue("IGFX_REDCONTRAST", values[IGFX_REDCONTRAST], RegistryValueKind.DWord);
             // The contrast values are written blue before green. Each value still goes to its own
             // name, so this order does not change the result.
-            key.SetValue("IGFX_BLUECONTRAST", values[8], RegistryValueKind.DWord);
-            key.SetValue("IGFX_GREENCONTRAST", values[7], RegistryValueKind.DWord);
-            key.SetValue("SYSTEM_BRIGHTNESS", values[9], RegistryValueKind.DWord);
+            key.SetValue("IGFX_BLUECONTRAST", values[IGFX_BLUECONTRAST], RegistryValueKind.DWord);
+            key.SetValue("IGFX_GREENCONTRAST", values[IGFX_GREENCONTRAST], RegistryValueKind.DWord);
+            key.SetValue("SYSTEM_BRIGHTNESS", values[SYSTEM_BRIGHTNESS], RegistryValueKind.DWord);
             key.Close();
 
             if(bIsMovieModeSupport)
             {
-                RegistryKey key2 = null;
-
                 // This profile is written only for models whose section name contains "15Z960".
-                key2 = Registry.CurrentUser.CreateSubKey("Software\\GALRALIO\\ReaderMode\\MovieDefault", RegistryKeyPermissionCheck.ReadWriteSubTree);
+                RegistryKey key2 = Registry.CurrentUser.CreateSubKey("Software\\GALRALIO\\ReaderMode\\MovieDefault", RegistryKeyPermissionCheck.ReadWriteSubTree);
                 key2.SetValue("MTV_INTERFACE", MTV_InterfaceValue, RegistryValueKind.DWord);
-                key2.SetValue("IGFX_REDGAMMA", Movievalues[0], RegistryValueKind.DWord);
-                key2.SetValue("IGFX_GREENGAMMA", Movievalues[1], RegistryValueKind.DWord);
-                key2.SetValue("IGFX_BLUEGAMMA", Movievalues[2], RegistryValueKind.DWord);
-                key2.SetValue("IGFX_REDBRIGHTNESS", Movievalues[3], RegistryValueKind.DWord);
-                key2.SetValue("IGFX_GREENBRIGHTNESS", Movievalues[4], RegistryValueKind.DWord);
-                key2.SetValue("IGFX_BLUEBRIGHTNESS", Movievalues[5], RegistryValueKind.DWord);
-                key2.SetValue("IGFX_REDCONTRAST", Movievalues[6], RegistryValueKind.DWord);
-                key2.SetValue("IGFX_BLUECONTRAST", Movievalues[8], RegistryValueKind.DWord);
-                key2.SetValue("IGFX_GREENCONTRAST", Movievalues[7], RegistryValueKind.DWord);
-                key2.SetValue("SYSTEM_BRIGHTNESS", Movievalues[9], RegistryValueKind.DWord);
+                key2.SetValue("IGFX_REDGAMMA", Movievalues[IGFX_REDGAMMA], RegistryValueKind.DWord);
+                key2.SetValue("IGFX_GREENGAMMA", Movievalues[IGFX_GREENGAMMA], RegistryValueKind.DWord);
+                key2.SetValue("IGFX_BLUEGAMMA", Movievalues[IGFX_BLUEGAMMA], RegistryValueKind.DWord);
+                key2.SetValue("IGFX_REDBRIGHTNESS", Movievalues[IGFX_REDBRIGHTNESS], RegistryValueKind.DWord);
+                key2.SetValue("IGFX_GREENBRIGHTNESS", Movievalues[IGFX_GREENBRIGHTNESS], RegistryValueKind.DWord);
+                key2.SetValue("IGFX_BLUEBRIGHTNESS", Movievalues[IGFX_BLUEBRIGHTNESS], RegistryValueKind.DWord);
+                key2.SetValue("IGFX_REDCONTRAST", Movievalues[IGFX_REDCONTRAST], RegistryValueKind.DWord);
+                key2.SetValue("IGFX_BLUECONTRAST", Movievalues[IGFX_BLUECONTRAST], RegistryValueKind.DWord);
+                key2.SetValue("IGFX_GREENCONTRAST", Movievalues[IGFX_GREENCONTRAST], RegistryValueKind.DWord);
+                key2.SetValue("SYSTEM_BRIGHTNESS", Movievalues[SYSTEM_BRIGHTNESS], RegistryValueKind.DWord);
                 key2.Close();
             }
 
             if(bIsBrightModeSupport)
             {
-                RegistryKey key3 = null;
-
                 // This profile is written only for models whose section name contains "15U560".
-                key3 = Registry.CurrentUser.CreateSubKey("Software\\GALRALIO\\ReaderMode\\BrightDefault", RegistryKeyPermissionCheck.ReadWriteSubTree);
+                RegistryKey key3 = Registry.CurrentUser.CreateSubKey("Software\\GALRALIO\\ReaderMode\\BrightDefault", RegistryKeyPermissionCheck.ReadWriteSubTree);
                 key3.SetValue("MTV_INTERFACE", MTV_InterfaceValue, RegistryValueKind.DWord);
-                key3.SetValue("IGFX_REDGAMMA", Brightvalues[0], RegistryValueKind.DWord);
-                key3.SetValue("IGFX_GREENGAMMA", Brightvalues[1], RegistryValueKind.DWord);
-                key3.SetValue("IGFX_BLUEGAMMA", Brightvalues[2], RegistryValueKind.DWord);
-                key3.SetValue("IGFX_REDBRIGHTNESS", Brightvalues[3], RegistryValueKind.DWord);
-                key3.SetValue("IGFX_GREENBRIGHTNESS", Brightvalues[4], RegistryValueKind.DWord);
-                key3.SetValue("IGFX_BLUEBRIGHTNESS", Brightvalues[5], RegistryValueKind.DWord);
-                key3.SetValue("IGFX_REDCONTRAST", Brightvalues[6], RegistryValueKind.DWord);
-                key3.SetValue("IGFX_BLUECONTRAST", Brightvalues[8], RegistryValueKind.DWord);
-                key3.SetValue("IGFX_GREENCONTRAST", Brightvalues[7], RegistryValueKind.DWord);
-                key3.SetValue("SYSTEM_BRIGHTNESS", Brightvalues[9], RegistryValueKind.DWord);
+                key3.SetValue("IGFX_REDGAMMA", Brightvalues[IGFX_REDGAMMA], RegistryValueKind.DWord);
+                key3.SetValue("IGFX_GREENGAMMA", Brightvalues[IGFX_GREENGAMMA], RegistryValueKind.DWord);
+                key3.SetValue("IGFX_BLUEGAMMA", Brightvalues[IGFX_BLUEGAMMA], RegistryValueKind.DWord);
+                key3.SetValue("IGFX_REDBRIGHTNESS", Brightvalues[IGFX_REDBRIGHTNESS], RegistryValueKind.DWord);
+                key3.SetValue("IGFX_GREENBRIGHTNESS", Brightvalues[IGFX_GREENBRIGHTNESS], RegistryValueKind.DWord);
+                key3.SetValue("IGFX_BLUEBRIGHTNESS", Brightvalues[IGFX_BLUEBRIGHTNESS], RegistryValueKind.DWord);
+                key3.SetValue("IGFX_REDCONTRAST", Brightvalues[IGFX_REDCONTRAST], RegistryValueKind.DWord);
+                key3.SetValue("IGFX_BLUECONTRAST", Brightvalues[IGFX_BLUECONTRAST], RegistryValueKind.DWord);
+                key3.SetValue("IGFX_GREENCONTRAST", Brightvalues[IGFX_GREENCONTRAST], RegistryValueKind.DWord);
+                key3.SetValue("SYSTEM_BRIGHTNESS", Brightvalues[SYSTEM_BRIGHTNESS], RegistryValueKind.DWord);
                 key3.Close();
             }
 
@@ -190,7 +184,7 @@ namespace INILoadModule
             // the default, because IniReadValue returns "-100" when nothing is found. A
             // non-numeric value makes Convert.ToInt32 throw, which ends the read and leaves the
             // registry unwritten.
-            if (RESUlt_FAIL_VALUE != (nTemp = Convert.ToInt32(IniReadValue(strTemp, "MTV_INTERFACE"))))
+            if (RESULT_FAIL_VALUE != (nTemp = Convert.ToInt32(IniReadValue(strTemp, "MTV_INTERFACE"))))
             {
                 MTV_InterfaceValue = nTemp;
             }
@@ -198,7 +192,7 @@ namespace INILoadModule
             {
                 MTV_InterfaceValue = MTV_INTERFACE_DEFAULT;
             }
-            if (RESUlt_FAIL_VALUE != (nTemp = Convert.ToInt32(IniReadValue(strTemp, "IGFX_REDGAMMA"))))
+            if (RESULT_FAIL_VALUE != (nTemp = Convert.ToInt32(IniReadValue(strTemp, "IGFX_REDGAMMA"))))
             {
                 values[IGFX_REDGAMMA] = nTemp;
             }
@@ -207,7 +201,7 @@ namespace INILoadModule
                 values[IGFX_REDGAMMA] = IGFX_REDGAMMA_READERMODE_DEFAULT;
             }
 
-            if (RESUlt_FAIL_VALUE != (nTemp = Convert.ToInt32(IniReadValue(strTemp, "IGFX_GREENGAMMA"))))
+            if (RESULT_FAIL_VALUE != (nTemp = Convert.ToInt32(IniReadValue(strTemp, "IGFX_GREENGAMMA"))))
             {
                 values[IGFX_GREENGAMMA] = nTemp;
             }
@@ -215,7 +209,7 @@ namespace INILoadModule
             {
                 values[IGFX_GREENGAMMA] = IGFX_GREENGAMMA_READERMODE_DEFAULT;
             }
-            if (RESUlt_FAIL_VALUE != (nTemp = Convert.ToInt32(IniReadValue(strTemp, "IGFX_BLUEGAMMA"))))
+            if (RESULT_FAIL_VALUE != (nTemp = Convert.ToInt32(IniReadValue(strTemp, "IGFX_BLUEGAMMA"))))
             {
                 values[IGFX_BLUEGAMMA] = nTemp;
             }
@@ -223,7 +217,7 @@ namespace INILoadModule
             {
                 values[IGFX_BLUEGAMMA] = IGFX_BLUEGAMMA_READERMODE_DEFAULT;
             }
-            if (RESUlt_FAIL_VALUE != (nTemp = Convert.ToInt32(IniReadValue(strTemp, "IGFX_REDBRIGHTNESS"))))
+            if (RESULT_FAIL_VALUE != (nTemp = Convert.ToInt32(IniReadValue(strTemp, "IGFX_REDBRIGHTNESS"))))
             {
                 values[IGFX_REDBRIGHTNESS] = nTemp;
             }
@@ -231,7 +225,7 @@ namespace INILoadModule
             {
                 values[IGFX_REDBRIGHTNESS] = IGFX_REDBRIGHTNESS_READERMODE_DEFAULT;
             }
-            if (RESUlt_FAIL_VALUE != (nTemp = Convert.ToInt32(IniReadValue(strTemp, "IGFX_GREENBRIGHTNESS"))))
+            if (RESULT_FAIL_VALUE != (nTemp = Convert.ToInt32(IniReadValue(strTemp, "IGFX_GREENBRIGHTNESS"))))
             {
                 values[IGFX_GREENBRIGHTNESS] = nTemp;
             }
@@ -239,7 +233,7 @@ namespace INILoadModule
             {
                 values[IGFX_GREENBRIGHTNESS] = IGFX_GREENBRIGHTNESS_READERMODE_DEFAULT;
             }
-            if (RESUlt_FAIL_VALUE != (nTemp = Convert.ToInt32(IniReadValue(strTemp, "IGFX_BLUEBRIGHTNESS"))))
+            if (RESULT_FAIL_VALUE != (nTemp = Convert.ToInt32(IniReadValue(strTemp, "IGFX_BLUEBRIGHTNESS"))))
             {
                 values[IGFX_BLUEBRIGHTNESS] = nTemp;
             }
@@ -247,7 +241,7 @@ namespace INILoadModule
             {
                 values[IGFX_BLUEBRIGHTNESS] = IGFX_BLUEBRIGHTNESS_READERMODE_DEFAULT;
             }
-            if (RESUlt_FAIL_VALUE != (nTemp = Convert.ToInt32(IniReadValue(strTemp, "IGFX_REDCONTRAST"))))
+            if (RESULT_FAIL_VALUE != (nTemp = Convert.ToInt32(IniReadValue(strTemp, "IGFX_REDCONTRAST"))))
             {
                 values[IGFX_REDCONTRAST] = nTemp;
             }
@@ -256,7 +250,7 @@ namespace INILoadModule
                 values[IGFX_REDCONTRAST] = IGFX_REDCONTRAST_READERMODE_DEFAULT;
             }
 
-            if (RESUlt_FAIL_VALUE != (nTemp = Convert.ToInt32(IniReadValue(strTemp, "IGFX_BLUECONTRAST"))))
+            if (RESULT_FAIL_VALUE != (nTemp = Convert.ToInt32(IniReadValue(strTemp, "IGFX_BLUECONTRAST"))))
             {
                 values[IGFX_BLUECONTRAST] = nTemp;
             }
@@ -264,7 +258,7 @@ namespace INILoadModule
             {
                 values[IGFX_BLUECONTRAST] = IGFX_BLUECONTRAST_READERMODE_DEFAULT;
             }
-            if (RESUlt_FAIL_VALUE != (nTemp = Convert.ToInt32(IniReadValue(strTemp, "IGFX_GREENCONTRAST"))))
+            if (RESULT_FAIL_VALUE != (nTemp = Convert.ToInt32(IniReadValue(strTemp, "IGFX_GREENCONTRAST"))))
             {
                 values[IGFX_GREENCONTRAST] = nTemp;
             }
@@ -272,7 +266,7 @@ namespace INILoadModule
             {
                 values[IGFX_GREENCONTRAST] = IGFX_GREENCONTRAST_READERMODE_DEFAULT;
             }
-            if (RESUlt_FAIL_VALUE != (nTemp = Convert.ToInt32(IniReadValue(strTemp, "SYSTEM_BRIGHTNESS"))))
+            if (RESULT_FAIL_VALUE != (nTemp = Convert.ToInt32(IniReadValue(strTemp, "SYSTEM_BRIGHTNESS"))))
             {
                 values[SYSTEM_BRIGHTNESS] = nTemp;
             }
@@ -299,7 +293,7 @@ namespace INILoadModule
             {
                 // The movie keys live in the same model section as the base keys, with a "MOVIE_"
                 // prefix added to each key name.
-                if (RESUlt_FAIL_VALUE != (nTemp = Convert.ToInt32(IniReadValue(strTemp, "MOVIE_IGFX_REDGAMMA"))))
+                if (RESULT_FAIL_VALUE != (nTemp = Convert.ToInt32(IniReadValue(strTemp, "MOVIE_IGFX_REDGAMMA"))))
                 {
                     Movievalues[IGFX_REDGAMMA] = nTemp;
                 }
@@ -308,7 +302,7 @@ namespace INILoadModule
                     Movievalues[IGFX_REDGAMMA] = IGFX_REDGAMMA_READERMODE_DEFAULT;
                 }
 
-                if (RESUlt_FAIL_VALUE != (nTemp = Convert.ToInt32(IniReadValue(strTemp, "MOVIE_IGFX_GREENGAMMA"))))
+                if (RESULT_FAIL_VALUE != (nTemp = Convert.ToInt32(IniReadValue(strTemp, "MOVIE_IGFX_GREENGAMMA"))))
                 {
                     Movievalues[IGFX_GREENGAMMA] = nTemp;
                 }
@@ -316,7 +310,7 @@ namespace INILoadModule
                 {
                     Movievalues[IGFX_GREENGAMMA] = IGFX_GREENGAMMA_READERMODE_DEFAULT;
                 }
-                if (RESUlt_FAIL_VALUE != (nTemp = Convert.ToInt32(IniReadValue(strTemp, "MOVIE_IGFX_BLUEGAMMA"))))
+                if (RESULT_FAIL_VALUE != (nTemp = Convert.ToInt32(IniReadValue(strTemp, "MOVIE_IGFX_BLUEGAMMA"))))
                 {
                     Movievalues[IGFX_BLUEGAMMA] = nTemp;
                 }
@@ -324,7 +318,7 @@ namespace INILoadModule
                 {
                     Movievalues[IGFX_BLUEGAMMA] = IGFX_BLUEGAMMA_READERMODE_DEFAULT;
                 }
-                if (RESUlt_FAIL_VALUE != (nTemp = Convert.ToInt32(IniReadValue(strTemp, "MOVIE_IGFX_REDBRIGHTNESS"))))
+                if (RESULT_FAIL_VALUE != (nTemp = Convert.ToInt32(IniReadValue(strTemp, "MOVIE_IGFX_REDBRIGHTNESS"))))
                 {
                     Movievalues[IGFX_REDBRIGHTNESS] = nTemp;
                 }
@@ -332,7 +326,7 @@ namespace INILoadModule
                 {
                     Movievalues[IGFX_REDBRIGHTNESS] = IGFX_REDBRIGHTNESS_READERMODE_DEFAULT;
                 }
-                if (RESUlt_FAIL_VALUE != (nTemp = Convert.ToInt32(IniReadValue(strTemp, "MOVIE_IGFX_GREENBRIGHTNESS"))))
+                if (RESULT_FAIL_VALUE != (nTemp = Convert.ToInt32(IniReadValue(strTemp, "MOVIE_IGFX_GREENBRIGHTNESS"))))
                 {
                     Movievalues[IGFX_GREENBRIGHTNESS] = nTemp;
                 }
@@ -340,7 +334,7 @@ namespace INILoadModule
                 {
                     Movievalues[IGFX_GREENBRIGHTNESS] = IGFX_GREENBRIGHTNESS_READERMODE_DEFAULT;
                 }
-                if (RESUlt_FAIL_VALUE != (nTemp = Convert.ToInt32(IniReadValue(strTemp, "MOVIE_IGFX_BLUEBRIGHTNESS"))))
+                if (RESULT_FAIL_VALUE != (nTemp = Convert.ToInt32(IniReadValue(strTemp, "MOVIE_IGFX_BLUEBRIGHTNESS"))))
                 {
                     Movievalues[IGFX_BLUEBRIGHTNESS] = nTemp;
                 }
@@ -348,7 +342,7 @@ namespace INILoadModule
                 {
                     Movievalues[IGFX_BLUEBRIGHTNESS] = IGFX_BLUEBRIGHTNESS_READERMODE_DEFAULT;
                 }
-                if (RESUlt_FAIL_VALUE != (nTemp = Convert.ToInt32(IniReadValue(strTemp, "MOVIE_IGFX_REDCONTRAST"))))
+                if (RESULT_FAIL_VALUE != (nTemp = Convert.ToInt32(IniReadValue(strTemp, "MOVIE_IGFX_REDCONTRAST"))))
                 {
                     Movievalues[IGFX_REDCONTRAST] = nTemp;
                 }
@@ -357,7 +351,7 @@ namespace INILoadModule
                     Movievalues[IGFX_REDCONTRAST] = IGFX_REDCONTRAST_READERMODE_DEFAULT;
                 }
 
-                if (RESUlt_FAIL_VALUE != (nTemp = Convert.ToInt32(IniReadValue(strTemp, "MOVIE_IGFX_BLUECONTRAST"))))
+                if (RESULT_FAIL_VALUE != (nTemp = Convert.ToInt32(IniReadValue(strTemp, "MOVIE_IGFX_BLUECONTRAST"))))
                 {
                     Movievalues[IGFX_BLUECONTRAST] = nTemp;
                 }
@@ -365,7 +359,7 @@ namespace INILoadModule
                 {
                     Movievalues[IGFX_BLUECONTRAST] = IGFX_BLUECONTRAST_READERMODE_DEFAULT;
                 }
-                if (RESUlt_FAIL_VALUE != (nTemp = Convert.ToInt32(IniReadValue(strTemp, "MOVIE_IGFX_GREENCONTRAST"))))
+                if (RESULT_FAIL_VALUE != (nTemp = Convert.ToInt32(IniReadValue(strTemp, "MOVIE_IGFX_GREENCONTRAST"))))
                 {
                     Movievalues[IGFX_GREENCONTRAST] = nTemp;
                 }
@@ -373,7 +367,7 @@ namespace INILoadModule
                 {
                     Movievalues[IGFX_GREENCONTRAST] = IGFX_GREENCONTRAST_READERMODE_DEFAULT;
                 }
-                if (RESUlt_FAIL_VALUE != (nTemp = Convert.ToInt32(IniReadValue(strTemp, "MOVIE_SYSTEM_BRIGHTNESS"))))
+                if (RESULT_FAIL_VALUE != (nTemp = Convert.ToInt32(IniReadValue(strTemp, "MOVIE_SYSTEM_BRIGHTNESS"))))
                 {
                     Movievalues[SYSTEM_BRIGHTNESS] = nTemp;
                 }
@@ -388,7 +382,7 @@ namespace INILoadModule
             {
                 // The bright keys live in the same model section as the base keys, with a
                 // "BRIGHT_" prefix added to each key name.
-                if (RESUlt_FAIL_VALUE != (nTemp = Convert.ToInt32(IniReadValue(strTemp, "BRIGHT_IGFX_REDGAMMA"))))
+                if (RESULT_FAIL_VALUE != (nTemp = Convert.ToInt32(IniReadValue(strTemp, "BRIGHT_IGFX_REDGAMMA"))))
                 {
                     Brightvalues[IGFX_REDGAMMA] = nTemp;
                 }
@@ -397,7 +391,7 @@ namespace INILoadModule
                     Brightvalues[IGFX_REDGAMMA] = IGFX_REDGAMMA_READERMODE_DEFAULT;
                 }
 
-                if (RESUlt_FAIL_VALUE != (nTemp = Convert.ToInt32(IniReadValue(strTemp, "BRIGHT_IGFX_GREENGAMMA"))))
+                if (RESULT_FAIL_VALUE != (nTemp = Convert.ToInt32(IniReadValue(strTemp, "BRIGHT_IGFX_GREENGAMMA"))))
                 {
                     Brightvalues[IGFX_GREENGAMMA] = nTemp;
                 }
@@ -405,7 +399,7 @@ namespace INILoadModule
                 {
                     Brightvalues[IGFX_GREENGAMMA] = IGFX_GREENGAMMA_READERMODE_DEFAULT;
                 }
-                if (RESUlt_FAIL_VALUE != (nTemp = Convert.ToInt32(IniReadValue(strTemp, "BRIGHT_IGFX_BLUEGAMMA"))))
+                if (RESULT_FAIL_VALUE != (nTemp = Convert.ToInt32(IniReadValue(strTemp, "BRIGHT_IGFX_BLUEGAMMA"))))
                 {
                     Brightvalues[IGFX_BLUEGAMMA] = nTemp;
                 }
@@ -413,7 +407,7 @@ namespace INILoadModule
                 {
                     Brightvalues[IGFX_BLUEGAMMA] = IGFX_BLUEGAMMA_READERMODE_DEFAULT;
                 }
-                if (RESUlt_FAIL_VALUE != (nTemp = Convert.ToInt32(IniReadValue(strTemp, "BRIGHT_IGFX_REDBRIGHTNESS"))))
+                if (RESULT_FAIL_VALUE != (nTemp = Convert.ToInt32(IniReadValue(strTemp, "BRIGHT_IGFX_REDBRIGHTNESS"))))
                 {
                     Brightvalues[IGFX_REDBRIGHTNESS] = nTemp;
                 }
@@ -421,7 +415,7 @@ namespace INILoadModule
                 {
                     Brightvalues[IGFX_REDBRIGHTNESS] = IGFX_REDBRIGHTNESS_READERMODE_DEFAULT;
                 }
-                if (RESUlt_FAIL_VALUE != (nTemp = Convert.ToInt32(IniReadValue(strTemp, "BRIGHT_IGFX_GREENBRIGHTNESS"))))
+                if (RESULT_FAIL_VALUE != (nTemp = Convert.ToInt32(IniReadValue(strTemp, "BRIGHT_IGFX_GREENBRIGHTNESS"))))
                 {
                     Brightvalues[IGFX_GREENBRIGHTNESS] = nTemp;
                 }
@@ -429,7 +423,7 @@ namespace INILoadModule
                 {
                     Brightvalues[IGFX_GREENBRIGHTNESS] = IGFX_GREENBRIGHTNESS_READERMODE_DEFAULT;
                 }
-                if (RESUlt_FAIL_VALUE != (nTemp = Convert.ToInt32(IniReadValue(strTemp, "BRIGHT_IGFX_BLUEBRIGHTNESS"))))
+                if (RESULT_FAIL_VALUE != (nTemp = Convert.ToInt32(IniReadValue(strTemp, "BRIGHT_IGFX_BLUEBRIGHTNESS"))))
                 {
                     Brightvalues[IGFX_BLUEBRIGHTNESS] = nTemp;
                 }
@@ -437,7 +431,7 @@ namespace INILoadModule
                 {
                     Brightvalues[IGFX_BLUEBRIGHTNESS] = IGFX_BLUEBRIGHTNESS_READERMODE_DEFAULT;
                 }
-                if (RESUlt_FAIL_VALUE != (nTemp = Convert.ToInt32(IniReadValue(strTemp, "BRIGHT_IGFX_REDCONTRAST"))))
+                if (RESULT_FAIL_VALUE != (nTemp = Convert.ToInt32(IniReadValue(strTemp, "BRIGHT_IGFX_REDCONTRAST"))))
                 {
                     Brightvalues[IGFX_REDCONTRAST] = nTemp;
                 }
@@ -446,7 +440,7 @@ namespace INILoadModule
                     Brightvalues[IGFX_REDCONTRAST] = IGFX_REDCONTRAST_READERMODE_DEFAULT;
                 }
 
-                if (RESUlt_FAIL_VALUE != (nTemp = Convert.ToInt32(IniReadValue(strTemp, "BRIGHT_IGFX_BLUECONTRAST"))))
+                if (RESULT_FAIL_VALUE != (nTemp = Convert.ToInt32(IniReadValue(strTemp, "BRIGHT_IGFX_BLUECONTRAST"))))
                 {
                     Brightvalues[IGFX_BLUECONTRAST] = nTemp;
                 }
@@ -454,7 +448,7 @@ namespace INILoadModule
                 {
                     Brightvalues[IGFX_BLUECONTRAST] = IGFX_BLUECONTRAST_READERMODE_DEFAULT;
                 }
-                if (RESUlt_FAIL_VALUE != (nTemp = Convert.ToInt32(IniReadValue(strTemp, "BRIGHT_IGFX_GREENCONTRAST"))))
+                if (RESULT_FAIL_VALUE != (nTemp = Convert.ToInt32(IniReadValue(strTemp, "BRIGHT_IGFX_GREENCONTRAST"))))
                 {
                     Brightvalues[IGFX_GREENCONTRAST] = nTemp;
                 }
@@ -462,7 +456,7 @@ namespace INILoadModule
                 {
                     Brightvalues[IGFX_GREENCONTRAST] = IGFX_GREENCONTRAST_READERMODE_DEFAULT;
                 }
-                if (RESUlt_FAIL_VALUE != (nTemp = Convert.ToInt32(IniReadValue(strTemp, "BRIGHT_SYSTEM_BRIGHTNESS"))))
+                if (RESULT_FAIL_VALUE != (nTemp = Convert.ToInt32(IniReadValue(strTemp, "BRIGHT_SYSTEM_BRIGHTNESS"))))
                 {
                     Brightvalues[SYSTEM_BRIGHTNESS] = nTemp;
                 }
@@ -513,7 +507,7 @@ namespace INILoadModule
                         // matched exactly as "Model".
                         if (prop.IsLocal)
                         {
-                            if (prop.Name.ToString() == "Model")
+                            if (prop.Name == "Model")
                             {
                                 string model = m[prop.Name].ToString();
                                 // The searcher and the collection are disposed on every exit path,
