@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.Globalization;
+using System.Management;
 using System.Resources;
 using System.Runtime.InteropServices;
 using System.Threading;
@@ -60,32 +61,32 @@ namespace PopUpWnd
         public static string GetModelName()
         {
             string query = "SELECT * FROM Win32_ComputerSystem";
-            System.Management.ManagementObjectSearcher searcher1 = new System.Management.ManagementObjectSearcher(query);
-            System.Management.ManagementObjectCollection queryCollection1 = searcher1.Get();
+            ManagementObjectSearcher searcher = new ManagementObjectSearcher(query);
+            ManagementObjectCollection queryCollection = searcher.Get();
             try
             {
-                foreach (System.Management.ManagementObject mo in queryCollection1)
+                foreach (ManagementObject mo in queryCollection)
                 {
-                    System.Management.PropertyDataCollection properties = mo.Properties;
-                    foreach (System.Management.PropertyData property in properties)
+                    PropertyDataCollection properties = mo.Properties;
+                    foreach (PropertyData property in properties)
                     {
-                        if (property.IsLocal && property.Name.ToString() == "Model")
+                        if (property.IsLocal && property.Name == "Model")
                         {
-                            String model = mo[property.Name.ToString()].ToString();
-                            searcher1.Dispose();
-                            queryCollection1.Dispose();
+                            String model = mo[property.Name].ToString();
+                            searcher.Dispose();
+                            queryCollection.Dispose();
                             return model;
                         }
                     }
                 }
-                searcher1.Dispose();
-                queryCollection1.Dispose();
+                searcher.Dispose();
+                queryCollection.Dispose();
                 return null;
             }
             catch
             {
-                searcher1.Dispose();
-                queryCollection1.Dispose();
+                searcher.Dispose();
+                queryCollection.Dispose();
                 return null;
             }
         }
@@ -133,8 +134,8 @@ namespace PopUpWnd
                 ConfirmButtonText.Text = m_ResourceManager.GetString("BUTTON_CLOSE");
                 // Hidden rather than Collapsed keeps the bottom row's layout and height the same
                 // as in the normal mode.
-                ChkLabel.Visibility = System.Windows.Visibility.Hidden;
-                ChkBox.Visibility = System.Windows.Visibility.Hidden;
+                ChkLabel.Visibility = Visibility.Hidden;
+                ChkBox.Visibility = Visibility.Hidden;
             }
             catch (Exception ex)
             {
@@ -148,9 +149,9 @@ namespace PopUpWnd
         /// </summary>
         private void AgreeGrid_MouseLeftButtonDown_1(object sender, MouseButtonEventArgs e)
         {
-            AgreeImgL.Source = new System.Windows.Media.Imaging.BitmapImage(new Uri("pack://application:,,,/Resources/popup_btn_default_press_l.png"));
-            AgreeImgM.Source = new System.Windows.Media.Imaging.BitmapImage(new Uri("pack://application:,,,/Resources/popup_btn_default_press_m.png"));
-            AgreeImgR.Source = new System.Windows.Media.Imaging.BitmapImage(new Uri("pack://application:,,,/Resources/popup_btn_default_press_r.png"));
+            AgreeImgL.Source = new BitmapImage(new Uri("pack://application:,,,/Resources/popup_btn_default_press_l.png"));
+            AgreeImgM.Source = new BitmapImage(new Uri("pack://application:,,,/Resources/popup_btn_default_press_m.png"));
+            AgreeImgR.Source = new BitmapImage(new Uri("pack://application:,,,/Resources/popup_btn_default_press_r.png"));
         }
 
         /// <summary>
@@ -161,14 +162,14 @@ namespace PopUpWnd
             Application.Current.Shutdown();
         }
 
-        private void CloseBtn_MouseEnter_1(object sender, System.Windows.Input.MouseEventArgs e)
+        private void CloseBtn_MouseEnter_1(object sender, MouseEventArgs e)
         {
-            CloseBtn.Source = new System.Windows.Media.Imaging.BitmapImage(new Uri("pack://application:,,,/Resources/popup_close_r.png"));
+            CloseBtn.Source = new BitmapImage(new Uri("pack://application:,,,/Resources/popup_close_r.png"));
         }
 
-        private void CloseBtn_MouseLeave_1(object sender, System.Windows.Input.MouseEventArgs e)
+        private void CloseBtn_MouseLeave_1(object sender, MouseEventArgs e)
         {
-            CloseBtn.Source = new System.Windows.Media.Imaging.BitmapImage(new Uri("pack://application:,,,/Resources/popup_close_n.png"));
+            CloseBtn.Source = new BitmapImage(new Uri("pack://application:,,,/Resources/popup_close_n.png"));
         }
 
         /// <summary>
@@ -176,7 +177,7 @@ namespace PopUpWnd
         /// </summary>
         private void CloseBtn_MouseDown_1(object sender, MouseButtonEventArgs e)
         {
-            CloseBtn.Source = new System.Windows.Media.Imaging.BitmapImage(new Uri("pack://application:,,,/Resources/popup_close_d.png"));
+            CloseBtn.Source = new BitmapImage(new Uri("pack://application:,,,/Resources/popup_close_d.png"));
         }
 
         private void CloseBtn_MouseLeftButtonUp_1(object sender, MouseButtonEventArgs e)
@@ -184,18 +185,18 @@ namespace PopUpWnd
             Application.Current.Shutdown();
         }
 
-        private void AgreeGrid_MouseEnter_1(object sender, System.Windows.Input.MouseEventArgs e)
+        private void AgreeGrid_MouseEnter_1(object sender, MouseEventArgs e)
         {
-            AgreeImgL.Source = new System.Windows.Media.Imaging.BitmapImage(new Uri("pack://application:,,,/Resources/popup_btn_default_rollover_l.png"));
-            AgreeImgM.Source = new System.Windows.Media.Imaging.BitmapImage(new Uri("pack://application:,,,/Resources/popup_btn_default_rollover_m.png"));
-            AgreeImgR.Source = new System.Windows.Media.Imaging.BitmapImage(new Uri("pack://application:,,,/Resources/popup_btn_default_rollover_r.png"));
+            AgreeImgL.Source = new BitmapImage(new Uri("pack://application:,,,/Resources/popup_btn_default_rollover_l.png"));
+            AgreeImgM.Source = new BitmapImage(new Uri("pack://application:,,,/Resources/popup_btn_default_rollover_m.png"));
+            AgreeImgR.Source = new BitmapImage(new Uri("pack://application:,,,/Resources/popup_btn_default_rollover_r.png"));
         }
 
-        private void AgreeGrid_MouseLeave_1(object sender, System.Windows.Input.MouseEventArgs e)
+        private void AgreeGrid_MouseLeave_1(object sender, MouseEventArgs e)
         {
-            AgreeImgL.Source = new System.Windows.Media.Imaging.BitmapImage(new Uri("pack://application:,,,/Resources/popup_btn_default_normal_l.png"));
-            AgreeImgM.Source = new System.Windows.Media.Imaging.BitmapImage(new Uri("pack://application:,,,/Resources/popup_btn_default_normal_m.png"));
-            AgreeImgR.Source = new System.Windows.Media.Imaging.BitmapImage(new Uri("pack://application:,,,/Resources/popup_btn_default_normal_r.png"));
+            AgreeImgL.Source = new BitmapImage(new Uri("pack://application:,,,/Resources/popup_btn_default_normal_l.png"));
+            AgreeImgM.Source = new BitmapImage(new Uri("pack://application:,,,/Resources/popup_btn_default_normal_m.png"));
+            AgreeImgR.Source = new BitmapImage(new Uri("pack://application:,,,/Resources/popup_btn_default_normal_r.png"));
         }
 
         /// <summary>
