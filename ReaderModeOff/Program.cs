@@ -62,12 +62,12 @@ namespace ReaderModeOff
                         RK.SetValue("IsLGNoticeDisabled", 1, RegistryValueKind.DWord);
                         RK.Close();
                     }
-                    catch (Exception e)
+                    catch (Exception)
                     {
                     }
                 }
                 //ReaderMode process를 실행함
-                ProcessStartInfo startInfo = new System.Diagnostics.ProcessStartInfo();
+                ProcessStartInfo startInfo = new ProcessStartInfo();
                 // The agent is installed under the 32-bit Program Files folder.
                 string path = ProgramFilesx86();
                 path = path + "\\SELSALIO Software\\SELSALIO Reader Mode";
@@ -109,12 +109,12 @@ namespace ReaderModeOff
                         RK.DeleteValue("IsLGNoticeDisabled");
                         RK.Close();
                     }
-                    catch (Exception e)
+                    catch (Exception)
                     {
                     }
                 }
             }
-            catch (Exception e)
+            catch (Exception)
             {
             }
             Thread.Sleep(500);
@@ -151,9 +151,9 @@ namespace ReaderModeOff
                     while (PDATA.MoveNext())
                     {
                         PropertyData data = PDATA.Current;
-                        if (data.IsLocal && data.Name.ToString() == "Model")
+                        if (data.IsLocal && data.Name == "Model")
                         {
-                            string mn = mo[data.Name.ToString()].ToString();
+                            string mn = mo[data.Name].ToString();
                             objMOS.Dispose();
                             objMOC.Dispose();
                             return mn;
